@@ -194,14 +194,14 @@ namespace MC_editor
 
                 //nieuwe checksum
                 dataKopie.Remove(2396, 2);
-                dataKopie.Insert(2396, 0x01);
+                dataKopie.Insert(2396, "01");
 
                 // There is one checksum per row for all 32 rows. It is computed over the 36 bytes
-                // at characters 1 to 72 of the row: everything between the leading character and
-                // the checksum itself.
+                // at characters 1 to 72 of the edited row: everything between the leading
+                // character and the checksum itself.
                 for (int knop = 0; knop < 32; knop++)
                     {
-                    string transmitstring = data.Substring(knop * 77, 75);
+                    string transmitstring = dataKopie.ToString(knop * 77, 75);
                     int regelChecksum = 0;
                     for (int x = 1; x < 73; x = x + 2)
                         {         // 9+32*2=73   en 73+2= 75
@@ -330,7 +330,7 @@ namespace MC_editor
 
                 // ExecuteCommand waits for the script to exit, so temp.hex is complete before it
                 // is read below.
-                ExecuteCommand("bin\\read_settings.bat", "");
+                ExecuteCommand(Path.Combine("bin", "read_settings.bat"), "");
 
                 // temp.hex is read from the current working directory, while the scripts are
                 // addressed under bin.
@@ -412,7 +412,7 @@ namespace MC_editor
                 // The script expects temp.hex in the working directory, in the same format that
                 // the file save writes.
                 File.WriteAllText("temp.hex", data);
-                ExecuteCommand("bin\\write_settings.bat", "");
+                ExecuteCommand(Path.Combine("bin", "write_settings.bat"), "");
 
                 File.WriteAllText("bin//hardware.bin", GlobalClass.Checksum.ToString());
                 ActiveControl = tabControl1;
@@ -473,7 +473,7 @@ namespace MC_editor
                 System.Diagnostics.ProcessStartInfo startInfo = new System.Diagnostics.ProcessStartInfo();
 
                 startInfo.CreateNoWindow = false;
-                startInfo.FileName = "bin\\update_Firmware.bat ";
+                startInfo.FileName = Path.Combine("bin", "update_Firmware.bat");
                 // Quotes keep names with spaces together as one argument.
                 startInfo.Arguments = "\"" + fileNameFirmware + "\"";
                 p.StartInfo = startInfo;
@@ -657,6 +657,88 @@ namespace MC_editor
                     else
                         {
                         hexDataCustom(c, knop);  //HIER RECURSIVE CALLING
+                        }
+                    }
+                }
+
+            catch (Exception ex)
+                {
+                MessageBox.Show(ex.Message, GlobalClass.Titel + GlobalClass.MIDIEditorVersion, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
+            }
+
+        /// <summary>
+        /// The type, CC and channel of each slot of button knop go to that slot's part.
+        /// </summary>
+        private void hexType(Control con, int knop)
+            {
+            hexWaarde(con, knop, "cmbType", true);
+            }
+
+        private void hexCC(Control con, int knop)
+            {
+            hexWaarde(con, knop, "numCC", true);
+            }
+
+        private void hexCh(Control con, int knop)
+            {
+            hexWaarde(con, knop, "numCh", true);
+            }
+
+        /// <summary>
+        /// Global, steps, group and press go to part 4, in that order.
+        /// </summary>
+        private void hexGlobal(Control con, int knop)
+            {
+            hexWaarde(con, knop, "chkGlobal", false);
+            }
+
+        private void hexSteps(Control con, int knop)
+            {
+            hexWaarde(con, knop, "chkSteps", false);
+            }
+
+        private void hexGroup(Control con, int knop)
+            {
+            hexWaarde(con, knop, "cmbGroup", false);
+            }
+
+        private void hexPressHold(Control con, int knop)
+            {
+            hexWaarde(con, knop, "cmbPress", false);
+            }
+
+        /// <summary>
+        /// Appends two hex digits for each control of button knop whose name starts with soort:
+        /// a combo box's SelectedIndex (as loadData reads it back), a NumericUpDown's Value, a
+        /// CheckBox's 01 or 00. With slot, the digit after soort names the part (1 to 4) and a name
+        /// without one (numCCCustom) is passed over; without, the value goes to part 4.
+        /// </summary>
+        private void hexWaarde(Control con, int knop, string soort, bool slot)
+            {
+            //recursively iterate over controls in the given container
+            try
+                {
+                foreach (Control c in con.Controls)
+                    {
+                    if (c is ComboBox || c is NumericUpDown || c is CheckBox)
+                        {
+                        string tempString = c.Name.Substring(c.Name.Length - 2, 2);
+                        if (Convert.ToInt16(tempString) == knop && c.Name.StartsWith(soort))
+                            {
+                            int deel = slot ? "1234".IndexOf(c.Name.Substring(soort.Length, 1)) + 1 : 4;
+                            int waarde;
+                            if (c is ComboBox) waarde = (c as ComboBox).SelectedIndex;
+                            else if (c is NumericUpDown) waarde = Convert.ToInt16((c as NumericUpDown).Value);
+                            else waarde = Convert.ToInt16((c as CheckBox).Checked);
+
+                            String[][] delen = { hex1Knop, hex2Knop, hex3Knop, hex4Knop };
+                            if (deel > 0) delen[deel - 1][knop] = delen[deel - 1][knop] + waarde.ToString("X2");
+                            }
+                        }
+                    else
+                        {
+                        hexWaarde(c, knop, soort, slot);  //HIER RECURSIVE CALLING
                         }
                     }
                 }

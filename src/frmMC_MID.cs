@@ -64,7 +64,7 @@ namespace MC_editor
                 // Relative path, so it resolves against the working directory. If the file is
                 // missing, the catch below shows the message and ends the process with exit code
                 // 1.
-                StreamReader sr = new StreamReader("bin\\default.hex", System.Text.Encoding.Default, true);
+                StreamReader sr = new StreamReader(Path.Combine("bin", "default.hex"), System.Text.Encoding.Default, true);
                 data = sr.ReadToEnd();
                 sr.Close();
 
