@@ -114,7 +114,7 @@ namespace MC_editor
              
                 linkLatestFirmwareVersion.Visible = true;
                 linkLatestFirmwareVersion.Text = "Firmware " + GlobalClass.LatestMIDIEditorVersion + " is available. click here to download";
-                LinkLabel.Link link = new LinkLabel.Link();
+                LinkLabel.Link link = new LinkLabel.Link(0, linkLatestFirmwareVersion.Text.Length);
                 link.LinkData =  "http://www.firmware-vendor.example/downloads";
                 linkLatestFirmwareVersion.Links.Add(link);
             }

@@ -53,6 +53,11 @@ namespace MC_editor.Tests
                 LinkLabel link = (LinkLabel)newer.Controls.Find("linkLatestFirmwareVersion", true)[0];
                 Assert.IsTrue(link.Visible);
                 StringAssert.Contains("Firmware v 9.99 is available", link.Text);
+                // the one link covers the whole text and carries the URL the click hands on
+                Assert.AreEqual(1, link.Links.Count);
+                Assert.AreEqual(0, link.Links[0].Start);
+                Assert.AreEqual(link.Text.Length, link.Links[0].Length);
+                Assert.AreEqual("http://www.firmware-vendor.example/downloads", link.Links[0].LinkData);
                 newer.Dispose();
 
                 File.WriteAllText(list, "MC-5jr  " + GlobalClass.MIDIEditorVersion + "\n");
