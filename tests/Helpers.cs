@@ -21,6 +21,7 @@ namespace MC_editor.Tests
     {
         public readonly List<string> Messages = new List<string>();
         public string File;
+        int dialogTicks;
         readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
 
         public Answerer()
@@ -40,12 +41,17 @@ namespace MC_editor.Tests
                     Messages.Add(f.Text + ": " + text.GetValue(f));
                     f.Close();
                 }
-                else if (f.GetType().Name == "DialogForm" && File == null)
-                {
-                    f.Close();
-                }
                 else if (f.GetType().Name == "DialogForm")
                 {
+                    // Mono's file dialog lists its folder on a worker thread: it is answered a second
+                    // after it opens, not while that thread may still be running
+                    if (++dialogTicks < 10) continue;
+                    dialogTicks = 0;
+                    if (File == null)
+                    {
+                        f.Close();
+                        continue;
+                    }
                     foreach (Control c in f.Controls)
                     {
                         ComboBox box = c as ComboBox;

@@ -279,7 +279,8 @@ namespace MC_editor.Tests
             try
             {
                 Click("btnUpdateFirmwareVersion");
-                WaitFor(() => File.Exists("bin/device_firmware.hex"));
+                // the script runs on its own: wait until its copy is written in full
+                WaitFor(() => File.Exists("bin/device_firmware.hex") && File.ReadAllText("bin/device_firmware.hex") == ":00000001FF\r\n");
                 Assert.AreEqual(":00000001FF\r\n", File.ReadAllText("bin/device_firmware.hex"));
                 CollectionAssert.IsEmpty(answer.Messages);
             }
