@@ -243,9 +243,12 @@ namespace MC_editor
                     {
                     fileName = OpenFileDialog1.FileName;
                     }
+                else
+                    {
+                    // A cancelled dialog loads nothing, so the settings on screen stay as they are.
+                    return;
+                    }
 
-                // fileName keeps its previous value when the dialog is cancelled. In that case the
-                // previously chosen file is loaded again.
                 if (fileName == string.Empty)
                     {
                     return;
@@ -336,6 +339,7 @@ namespace MC_editor
                 // addressed under bin.
                 StreamReader sr = new StreamReader("temp.hex", Encoding.Default, true);
                 tempstring = sr.ReadToEnd();
+                sr.Close();
 
                 if (tempstring.Length < 2460)
                     {                 // 32 * 75 + regel voor globals van 36 = 2460
@@ -375,7 +379,6 @@ namespace MC_editor
                     this.Text = GlobalClass.Titel + GlobalClass.MIDIEditorVersion + "  (installed firmware " + GlobalClass.FirmwareVersion + ")";
                     }
                 data = tempstring;
-                sr.Close();
                 loadData();
 
                 // The versions are compared as text after trimming. Any difference only warns; the

@@ -173,18 +173,20 @@ namespace MC_editor
                 item5.Add(new ComboboxItem() { Value = 3, Text = "3" });
                 item5.Add(new ComboboxItem() { Value = 4, Text = "4" });
 
-                // This list is not in Value order. SelectedIndex therefore selects by position,
-                // and position and Value can differ.
+                // As in item5, the item index equals its Value: loadData and the save select and
+                // store by position.
                 List<ComboboxItem> item6 = new List<ComboboxItem>();
                 item6.Add(new ComboboxItem() { Value = 0, Text = "block" });
                 item6.Add(new ComboboxItem() { Value = 1, Text = "once" });
+                item6.Add(new ComboboxItem() { Value = 2, Text = "hold" });
                 item6.Add(new ComboboxItem() { Value = 3, Text = "trigger-only" });
                 item6.Add(new ComboboxItem() { Value = 4, Text = "block page" });
-                item6.Add(new ComboboxItem() { Value = 2, Text = "hold" });
 
                 List<ComboboxItem> item7 = new List<ComboboxItem>();
                 item7.Add(new ComboboxItem() { Value = 0, Text = "No" });
                 item7.Add(new ComboboxItem() { Value = 1, Text = "Yes" });
+                item7.Add(new ComboboxItem() { Value = 2, Text = "Exp 2" });
+                item7.Add(new ComboboxItem() { Value = 3, Text = "Both" });
 
                 // This is set on every vulCmb call, including recursive ones. Only the last
                 // assignment remains.

@@ -73,7 +73,7 @@ namespace MC_editor.Tests
 
     /// <summary>
     /// Each test gets the main form as Program builds it, shown, with an Answerer running, in the
-    /// program folder (the tests run there) and a scratch folder of its own.
+    /// program folder (the tests run there) and an empty scratch folder.
     /// </summary>
     public class FormTest
     {
@@ -91,7 +91,9 @@ namespace MC_editor.Tests
         [SetUp]
         public void OpenForm()
         {
-            scratch = Path.Combine(Path.GetTempPath(), "mc-tests-" + Guid.NewGuid().ToString("N"));
+            // one name for every test, made here and deleted after it: Mono's file dialogs start in the last folder they
+            // showed, and refuse every path when that folder is gone
+            scratch = Path.Combine(Path.GetTempPath(), "mc-tests");
             Directory.CreateDirectory(scratch);
             answer = new Answerer();
             form = NewForm();

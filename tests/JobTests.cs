@@ -164,7 +164,8 @@ namespace MC_editor.Tests
             Find<NumericUpDown>("numCC2Btn03").Value = 99;
             Find<NumericUpDown>("numCh2Btn03").Value = 5;
             Find<ComboBox>("cmbGroup04").SelectedIndex = 3;
-            Find<ComboBox>("cmbPress05").SelectedIndex = 4;
+            ComboBox press = Find<ComboBox>("cmbPress05");
+            press.SelectedItem = press.Items.Cast<ComboboxItem>().Single(i => i.Text == "hold");
             Find<CheckBox>("chkGlobal12").Checked = true;
             Find<CheckBox>("chkSteps13").Checked = true;
             Find<CheckBox>("chkPresetOffset99").Checked = true;
@@ -173,6 +174,8 @@ namespace MC_editor.Tests
             string saved = SaveToFile();
 
             Assert.AreEqual(factory.Length + Environment.NewLine.Length, saved.Length);
+            // the press mode is stored as its value: button 5's record is at 2 * 77 + 9
+            Assert.AreEqual("02", saved.Substring(2 * 77 + 9 + 30, 2));
             for (int row = 0; row < 32; row++)
             {
                 int sum = 0;
@@ -190,12 +193,29 @@ namespace MC_editor.Tests
             Assert.AreEqual(99, Find<NumericUpDown>("numCC2Btn03").Value);
             Assert.AreEqual(5, Find<NumericUpDown>("numCh2Btn03").Value);
             Assert.AreEqual(3, Find<ComboBox>("cmbGroup04").SelectedIndex);
-            Assert.AreEqual(4, Find<ComboBox>("cmbPress05").SelectedIndex);
+            Assert.AreEqual("hold", Find<ComboBox>("cmbPress05").Text);
             Assert.IsTrue(Find<CheckBox>("chkGlobal12").Checked && Find<CheckBox>("chkSteps13").Checked);
             Assert.IsTrue(Find<CheckBox>("chkPresetOffset99").Checked);
             Assert.AreEqual(42, Find<NumericUpDown>("numExp2CC99").Value);
             Assert.AreEqual(66, Find<NumericUpDown>("numDataCust03").Value);
             Assert.AreEqual(0, Find<NumericUpDown>("numCCCustom03").Value);
+            CollectionAssert.IsEmpty(answer.Messages);
+
+            // cancelling the next open keeps what is on screen
+            Find<TextBox>("txtNameBtn03").Text = "Other";
+            answer.File = null;
+            Click("btnLoadFromComputer");
+            Assert.AreEqual("Other", Find<TextBox>("txtNameBtn03").Text);
+        }
+
+        [Test]
+        public void BothPedalsAsButtonsLoadAndSaveBack()
+        {
+            answer.File = Path.Combine(scratch, "pedals.hex");
+            File.WriteAllText(answer.File, Dump(839, "46"));
+            Click("btnLoadFromComputer");
+            Assert.AreEqual(3, Find<ComboBox>("cmbExprAsBtn99").SelectedIndex);
+            Assert.AreEqual("46", SaveToFile().Substring(839, 2));
             CollectionAssert.IsEmpty(answer.Messages);
         }
 
@@ -204,7 +224,7 @@ namespace MC_editor.Tests
         {
             Find<TextBox>("txtNameBtn01").Text = "Edited";
             string file = Path.Combine(scratch, "bad.hex");
-            typeof(frmMC_MID).GetField("fileName", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(form, file);
+            answer.File = file;
 
             File.WriteAllText(file, factory.Substring(0, 2459));
             Click("btnLoadFromComputer");
