@@ -91,8 +91,8 @@ namespace MC_editor.Tests
         [SetUp]
         public void OpenForm()
         {
-            // one name for every test, made here and deleted after it: Mono's file dialogs start in the last folder they
-            // showed, and refuse every path when that folder is gone
+            // one name for every test, made here and deleted after it: Mono's file dialogs start in
+            // the last folder they showed, and refuse every path when that folder is gone
             scratch = Path.Combine(Path.GetTempPath(), "mc-tests");
             Directory.CreateDirectory(scratch);
             answer = new Answerer();
