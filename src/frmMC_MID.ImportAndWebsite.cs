@@ -63,7 +63,7 @@ namespace MC_editor
         {
             // Shared by all hover-highlighted buttons; the sender must be a Button.
             var theButton = sender as Button;
-            theButton.ForeColor = colWit;
+            theButton.ForeColor = colZwart;
             theButton.BackColor = colGeel;
 
         }
@@ -71,8 +71,8 @@ namespace MC_editor
         private void btn_MouseLeave(System.Object sender, System.EventArgs e)
         {
             var theButton = sender as Button;
-            theButton.ForeColor = colZwart;
-            theButton.BackColor = colWit;
+            theButton.ForeColor = colWit;
+            theButton.BackColor = colZwart;
 
         }
 

@@ -1072,9 +1072,9 @@ namespace MC_editor
             if (GlobalClass.Checksum == 77)  // MC-5jr
                 {
                 btnMC5.BackColor = colGeel;
-                btnMC10.BackColor = colWit;
-                btnMC5.ForeColor = colWit;
-                btnMC10.ForeColor = colZwart;
+                btnMC10.BackColor = colZwart;
+                btnMC5.ForeColor = colZwart;
+                btnMC10.ForeColor = colWit;
 
                 picMC5_1.Visible = true;
                 picMC5_2.Visible = true;

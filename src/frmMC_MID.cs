@@ -24,8 +24,8 @@ namespace MC_editor
         Int32 topPnl = 414;
 
         Color colDonkergrijs = System.Drawing.ColorTranslator.FromHtml("#333");
-        Color colWit = System.Drawing.ColorTranslator.FromHtml("#000");
-        Color colZwart = System.Drawing.ColorTranslator.FromHtml("#fff");
+        Color colZwart = System.Drawing.ColorTranslator.FromHtml("#000");
+        Color colWit = System.Drawing.ColorTranslator.FromHtml("#fff");
         Color colGeel = System.Drawing.ColorTranslator.FromHtml("#fc0");
         Color colBlauw = System.Drawing.ColorTranslator.FromHtml("#036");
         Color colGroup0 = Color.White;
