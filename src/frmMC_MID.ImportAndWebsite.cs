@@ -78,9 +78,7 @@ namespace MC_editor
 
         private void picLogo_Click(object sender, EventArgs e)
         {
-            frmAbout MC_Nieuw_frmAbout;
-            MC_Nieuw_frmAbout = new frmAbout();
-            MC_Nieuw_frmAbout.Show();
+            new frmAbout().Show();
         }
 
         private void checkLatestFirmwareVersionOnWebsite()

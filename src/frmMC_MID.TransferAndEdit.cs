@@ -563,7 +563,7 @@ namespace MC_editor
             string hexwaarde = BitConverter.ToString(array);
             hexwaarde = hexwaarde.Replace("-", "");
 
-            return hexwaarde.ToString();
+            return hexwaarde;
             }
 
         public static string ConvertHex(String hexString)
@@ -574,9 +574,7 @@ namespace MC_editor
 
                 for (int i = 0; i < hexString.Length; i += 2)
                     {
-                    String hs = string.Empty;
-
-                    hs = hexString.Substring(i, 2);
+                    String hs = hexString.Substring(i, 2);
                     uint decval = System.Convert.ToUInt32(hs, 16);
                     // Each byte maps directly to the char of the same code, so bytes 0x80 to 0xFF
                     // are read as Latin-1 rather than through Encoding.Default. A name may
@@ -915,9 +913,7 @@ namespace MC_editor
             {
             ComboBox temp = sender as ComboBox;
             string knop = temp.Name.Substring(temp.Name.Length - 2, 2);
-            string command = temp.Name.Substring(7, 1);
-            int nrSelection = temp.SelectedIndex;
-            string nummer = nrSelection.ToString();
+            string nummer = temp.SelectedIndex.ToString();
             wijzigKleurGroep(this, knop, nummer);
             }
 

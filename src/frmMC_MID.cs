@@ -55,7 +55,7 @@ namespace MC_editor
             InitializeComponent();
             // Default Checksum value until loadData reads the real one from the dump.
             GlobalClass.Checksum = 77;
-            this.Text = "Veltenix MC-5jr Editor " + GlobalClass.MIDIEditorVersion;
+            this.Text = GlobalClass.Titel + GlobalClass.MIDIEditorVersion;
 
             this.ActiveControl = tabControl1;
             vulListBoxen();
@@ -426,18 +426,15 @@ namespace MC_editor
                             }
                             else if (cmb.Name.Substring(0, 8) == "cmbType2")
                             {
-                                Int32 test1 = Convert.ToInt32(dataKnop[knop].Substring(6, 2), 16);
-                                cmb.SelectedIndex = test1;
+                                cmb.SelectedIndex = Convert.ToInt32(dataKnop[knop].Substring(6, 2), 16);
                             }
                             else if (cmb.Name.Substring(0, 8) == "cmbType3")
                             {
-                                Int32 test1 = Convert.ToInt32(dataKnop[knop].Substring(12, 2), 16);
-                                cmb.SelectedIndex = test1;
+                                cmb.SelectedIndex = Convert.ToInt32(dataKnop[knop].Substring(12, 2), 16);
                             }
                             else if (cmb.Name.Substring(0, 8) == "cmbType4")
                             {
-                                Int32 test1 = Convert.ToInt32(dataKnop[knop].Substring(18, 2), 16);
-                                cmb.SelectedIndex = test1;
+                                cmb.SelectedIndex = Convert.ToInt32(dataKnop[knop].Substring(18, 2), 16);
                             }
                         }
                     }
