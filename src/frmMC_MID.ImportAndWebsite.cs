@@ -89,15 +89,15 @@ namespace MC_editor
 
             using (StreamReader reader = new StreamReader(stream, Encoding.UTF8))
             {
-                string a;
-                while ((a = reader.ReadLine()) != null)
+                string line;
+                while ((line = reader.ReadLine()) != null)
                 {
-                    if (a.Length > 7 && a.Substring(0, 7) == "MC-5jr ")
+                    if (line.Length > 7 && line.Substring(0, 7) == "MC-5jr ")
                     {
                         // Only a line starting "MC-5jr " counts, and the last such line wins. The
                         // value starts at index 8, skipping one character after the prefix:
                         // "MC-5jr  1.2" yields "1.2".
-                        GlobalClass.LatestMIDIEditorVersion = a.Substring(8, a.Length - 8);
+                        GlobalClass.LatestMIDIEditorVersion = line.Substring(8, line.Length - 8);
                     }
                 }
             }

@@ -362,20 +362,20 @@ namespace MC_editor
                     }
 
                 // firmware en editor versie herkenning
-                string FirmwareVersionBeta = tempstring.Substring(837, 2);
+                string FirmwareVersionMajor = tempstring.Substring(837, 2);
                 // A leading zero is dropped, so "03" and "12" give "v 3.12".
-                if (FirmwareVersionBeta.Substring(0, 1) == "0") FirmwareVersionBeta = FirmwareVersionBeta.Substring(1, 1);
-                string FirmwareVersion = tempstring.Substring(827, 2);
+                if (FirmwareVersionMajor.Substring(0, 1) == "0") FirmwareVersionMajor = FirmwareVersionMajor.Substring(1, 1);
+                string FirmwareVersionMinor = tempstring.Substring(827, 2);
 
                 // The major-version check uses the trimmed string, so a single "F" would not match
                 // "FF".
-                if (FirmwareVersionBeta == "FF")
+                if (FirmwareVersionMajor == "FF")
                     {
                     GlobalClass.FirmwareVersion = " unknown";
                     }
                 else
                     {
-                    GlobalClass.FirmwareVersion = "v " + FirmwareVersionBeta + "." + FirmwareVersion;
+                    GlobalClass.FirmwareVersion = "v " + FirmwareVersionMajor + "." + FirmwareVersionMinor;
                     this.Text = GlobalClass.Titel + GlobalClass.MIDIEditorVersion + "  (installed firmware " + GlobalClass.FirmwareVersion + ")";
                     }
                 data = tempstring;
