@@ -125,11 +125,6 @@ namespace MC_editor.Tests
             return (T)form.Controls.Find(name, true)[0];
         }
 
-        protected object Field(string name)
-        {
-            return typeof(frmMC_MID).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-        }
-
         protected void Click(string button)
         {
             Find<Button>(button).PerformClick();
